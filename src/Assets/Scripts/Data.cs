@@ -138,7 +138,7 @@ public class Data : MonoBehaviour
                         }
                         else if (items.item[n].ability[i] == 14)    // 爆头
                         {
-                            crit += items.item[n].value[i] / 100; // 暴击
+                            crit += items.item[n].value[i] / 100f; // 暴击
                         }
                     }
                 }
@@ -163,7 +163,7 @@ public class Data : MonoBehaviour
                         }
                         else if (items.item[n].ability[i] == 14)    // 移除爆头
                         {
-                            crit -= items.item[n].value[i] / 100; // 暴击
+                            crit -= items.item[n].value[i] / 100f; // 暴击
                         }
                     }
                     items.item[n] = null;

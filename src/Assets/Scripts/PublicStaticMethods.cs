@@ -161,7 +161,7 @@ public class PublicStaticMethods
     }
 
     //转向特定的位置，布尔值为角度到位判定值，配合协程可以做动画，static防止特殊情况bug
-    public static bool TurnTo(GameObject who, Vector3 target, float angel, bool between = false)
+    public static bool TurnTo(GameObject who, Vector3 target, float angel = 0, bool between = false)
     {
         if (between)
         {
