@@ -6,8 +6,25 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name = "";
+        [SerializeField] string m_Name = "";
         internal bool dead;
+
+        // a component has the name of its GameObject
+        public string name
+        {
+            get => this is Component c && !ReferenceEquals(c.owner, null) ? c.owner.m_Name : m_Name;
+            set
+            {
+                if (this is Component c && !ReferenceEquals(c.owner, null))
+                {
+                    c.owner.m_Name = value;
+                }
+                else
+                {
+                    m_Name = value;
+                }
+            }
+        }
 
         internal virtual bool IsDead => dead;
 

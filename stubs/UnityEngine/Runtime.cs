@@ -274,6 +274,8 @@ namespace StandIn
 
         public static IEnumerable<GameObject> Objects => World.objects.FindAll(g => !g.dead);
 
+        public static Component[] Components(GameObject g) => g.components.FindAll(c => !c.dead).ToArray();
+
         // empties the world and creates the scene: a GameObject of that name with the script of that name
         public static GameObject LoadScene(string name)
         {

@@ -62,8 +62,11 @@ namespace UnityEngine.UI
             get => m_Value;
             set
             {
-                m_Value = value;
-                onValueChanged.Invoke(value);
+                if (m_Value != value)
+                {
+                    m_Value = value;
+                    onValueChanged.Invoke(value);
+                }
             }
         }
     }
@@ -97,6 +100,10 @@ namespace UnityEngine.UI
             get => m_Value;
             set
             {
+                if (m_Value == value)
+                {
+                    return;
+                }
                 m_Value = value;
                 if (captionText != null)
                 {
