@@ -140,9 +140,29 @@ public class SoldierBehaviors : MonoBehaviour
     }
     public void BackOff(Vector3 who, float time, float force)
     {
+        if (!backoffswitch)
+        {
+            this.who = who;
+            backOfftime = time;
+            backOffForce = force;
+            backoffswitch = true;
+        }
     }
     private void FixedUpdate()
     {
-
+        // 擊退：抗性時間內不再被擊退
+        if (backoffswitch)
+        {
+            if (backOfftime <= 0)
+            {
+                backoffswitch = false;
+            }
+            else
+            {
+                transform.position += (transform.position - who).normalized * Time.deltaTime * backOffForce;
+                backOffForce -= backOffForce * 0.3f;
+                backOfftime -= Time.deltaTime;
+            }
+        }
     }
 }
