@@ -16,4 +16,47 @@ public class SoldierTests : Scene
         Assert.InRange(soldier.transform.position.x, 1.95f, 2.15f);
         Assert.Equal(7, soldier.transform.position.y, 3);
     }
+
+    [Fact]
+    public void TheFactorySendsPairsOfBlueAndRedSoldiersOnItsTimers()
+    {
+        StartAt(-18, 0);
+        Frames(4180);
+        Assert.Equal(0, Count("SoldierBlue(Clone)") + Count("SoldierRed(Clone)"));
+        Frames(30);
+        Assert.Equal((1, 1), (Count("SoldierBlue(Clone)"), Count("SoldierRed(Clone)")));
+        Assert.True((Find("SoldierBlue(Clone)").transform.position - new Vector3(-16, 0, 0)).magnitude < 0.5f);
+        Assert.True((Find("SoldierRed(Clone)").transform.position - new Vector3(18, 0, 0)).magnitude < 0.5f);
+        Frames(90 * 6);
+        Assert.Equal(13, Server.createID);
+        Frames(600);
+        Assert.Equal(13, Server.createID);
+    }
+
+    [Fact]
+    public void ASoldierMarchesOnTheFirstUnbrokenEnemyTowerAndShootsItOnceInRange()
+    {
+        StartAt(-18, 0);
+        Server.RedDT[0].GetComponent<Data>().broken = true;
+        Data soldier = Spawn(KeyCode.M, 0, 0);
+        Frames(360);
+        Assert.Same(Server.RedDT[1], soldier.GetComponent<SoldierBehaviors>().buildingTarget);
+        Assert.Equal(8 - 3.5f, soldier.transform.position.x, 1);
+        float hp = Hp(Server.RedDT[1].GetComponent<Data>());
+        Assert.True(hp < 20000);
+        Assert.Equal(0, (20000 - hp) % 40, 3);
+    }
+
+    [Fact]
+    public void ASoldierShootsTheEnemiesItsRadarSees()
+    {
+        StartAt(-18, 0);
+        Data blue = Spawn(KeyCode.M, 0, 8);
+        Data red = Spawn(KeyCode.N, 2, 8);
+        Frames(180);
+        float shot = 40 - 40 * 15f / 115;
+        Assert.Equal(System.Math.Round((700 - Hp(blue)) / shot), (700 - Hp(blue)) / shot, 3);
+        Assert.Equal(System.Math.Round((700 - Hp(red)) / shot), (700 - Hp(red)) / shot, 3);
+        Assert.True(Hp(blue) < 700 && Hp(red) < 700);
+    }
 }

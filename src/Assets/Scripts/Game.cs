@@ -214,6 +214,62 @@ public class Game : MonoBehaviour
         cameraControl.audioManager = sound;
         cameraControl.displayDirection = Picture("DisplayDirection", null, 0, 0);
         cameraControl.rec = Picture("MapRect", null, 0, 0);
+        Controls(central, cameraControl, manager, soundManager);
+    }
+
+    // 小地图、分辨率、速度滑条、控制台、作弊码、技能说明和宠物
+    void Controls(CentralServer central, CameraControl cameraControl, UIManager manager, SoundManager soundManager)
+    {
+        GameObject map = new GameObject("MapCamera");
+        map.transform.position = new Vector3(0, 0, -10);
+        map.AddComponent<Camera>().orthographicSize = 22;
+        map.AddComponent<MapCamera>();
+
+        GameObject screens = Panel("ScreenDropdown", manager.transform, 1160, 700, 160, 30);
+        Dropdown screenList = screens.AddComponent<Dropdown>();
+        foreach (string size in new[] { "1280 X 720", "800 X 600", "1024 X 768", "1366 X 768", "2560 X 1600", "1920 X 1080", "1600 X 900", "800 X 450" })
+        {
+            screenList.options.Add(new Dropdown.OptionData(size, null));
+        }
+        screenList.captionText = Label("Label", screens.transform, 0, 0, "1280 X 720");
+        cameraControl.setScreeds = screenList.captionText.gameObject;
+        screenList.onValueChanged.AddListener(n => cameraControl.SetScreen());
+
+        central.attackcontrol = Panel("AttackSpeed", manager.transform, 1100, 300, 200, 20);
+        central.attackcontrol.AddComponent<Slider>().onValueChanged.AddListener(v => central.setAttackSpeeds());
+        central.attackcontrol.SetActive(false);
+        central.movementcontrol = Panel("MovementSpeed", manager.transform, 1100, 260, 200, 20);
+        central.movementcontrol.AddComponent<Slider>().onValueChanged.AddListener(v => central.SetMovementSpeed());
+        central.movementcontrol.SetActive(false);
+
+        GameObject console = Panel("Cmd", manager.transform, 640, 200, 600, 30);
+        console.GetComponent<Image>().color = new Color(0, 0, 0, 0);
+        CmdControl cmdControl = console.AddComponent<CmdControl>();
+        cmdControl.sever = central;
+        cmdControl.inputText = Panel("Input", console.transform, 0, 0, 600, 30);
+        Label("Text", cmdControl.inputText.transform, 0, 0, "");
+        cmdControl.inputText.SetActive(false);
+
+        CMD cheats = new GameObject("CMD").AddComponent<CMD>();
+        cheats.testAttackSpeed = central.attackcontrol;
+        cheats.testMovementSpeed = central.movementcontrol;
+        cheats.testGun = Picture("TestGun", null, 0, 0);
+        cheats.testGun.SetActive(false);
+        ToAngles gun = cheats.testGun.AddComponent<ToAngles>();
+        gun.soundManager = soundManager;
+        gun.testBullet = Picture("TestBullet", prefabs, 0, 0);
+        gun.testBullet.AddComponent<TestBullet>();
+
+        GameObject describe = Panel("AbilityDescribe", manager.transform, 0, 0, 200, 60);
+        describe.SetActive(false);
+        AbilityDescribe abilityDescribe = describe.AddComponent<AbilityDescribe>();
+        abilityDescribe.icons = manager.abilityValues.ToArray();
+        abilityDescribe.text = Label("Text", describe.transform, 0, 0, "").gameObject;
+        abilityDescribe.CameraControl = cameraControl;
+
+        DragonRotate dragon = Picture("Dragon", null, -20, 2).AddComponent<DragonRotate>();
+        dragon.server = central;
+        dragon.b = true;
     }
 
     GameObject Hero(GameObject hit)
