@@ -1582,6 +1582,9 @@ public class DragImage : MonoBehaviour
                                     case 1:
                                         Player.abilitys.dynamic_attack_power -= Player.items.item[i].value[j];
                                         break;
+                                    case 2:
+                                        Player.armors -= Player.items.item[i].value[j];
+                                        break;
                                     case 9:
                                         Player.abilitys.dynamic_life_steal -= Player.items.item[i].value[j];
                                         break;

@@ -163,7 +163,6 @@ public class Game : MonoBehaviour
             manager.sixText.Add(Label("Count", manager.items[i].transform, 15, -15, "").gameObject);
             manager.sixText[i].SetActive(false);
         }
-        manager.itemsIcon = new List<GameObject>();
         manager.itemButtonPool = new List<GameObject>();
         manager.goldText = Label("Gold", ui.transform, 1160, 40, "0").gameObject;
         manager.levelText = Label("Level", ui.transform, 380, 40, "0").gameObject;
@@ -179,13 +178,10 @@ public class Game : MonoBehaviour
         manager.iconmoveing.SetActive(false);
         manager.bufficon1 = Node("BuffIcon1", ui.transform, 420, 100);
         manager.bufficon2 = Node("BuffIcon2", ui.transform, 450, 100);
-        manager.storeBar = Panel("Store", ui.transform, 640, 400, 700, 500);
-        manager.storeBar.SetActive(false);
-        manager.storeBar.AddComponent<DragImage>().playerUI = ui;
-
         SkillLibrary library = new GameObject("SkillLibrary").AddComponent<SkillLibrary>();
         library.uibars = ui;
         library.canvas = canvas;
+        Store(manager, library);
 
         GameObject fps = Label("FPSText", ui.transform, 60, 700, "").gameObject;
         central.gameObjectText = fps;
@@ -270,6 +266,72 @@ public class Game : MonoBehaviour
         DragonRotate dragon = Picture("Dragon", null, -20, 2).AddComponent<DragonRotate>();
         dragon.server = central;
         dragon.b = true;
+    }
+
+    // 商店面板、物品图标和物品技能
+    void Store(UIManager manager, SkillLibrary library)
+    {
+        manager.storeBar = Panel("Store", manager.transform, 640, 400, 700, 500);
+        manager.storeBar.SetActive(false);
+        DragImage store = manager.storeBar.AddComponent<DragImage>();
+        store.playerUI = manager.gameObject;
+        Transform panel = store.transform;
+        store.itemPos = Node("ItemPos", panel, -300, 200);
+        store.itembar = Panel("ItemBar", prefabs, 0, 0, 46, 46);
+        store.itemtext = Label("PriceText", prefabs, 0, 0, "").gameObject;
+        store.gridButtons = Panel("GridButton", prefabs, 0, 0, 46, 46);
+        store.gridButtons.AddComponent<StoreItemButton>();
+        manager.itemsIcon = new List<GameObject>();
+        for (int i = 0; i < 16; i++)
+        {
+            manager.itemsIcon.Add(Panel("Icon" + i, prefabs, 0, 0, 46, 46));
+        }
+        store.icons = manager.itemsIcon;
+        store.iconsX = Panel("IconX", prefabs, 0, 0, 46, 46);
+        store.itemClassBar = new List<GameObject>();
+        foreach (string bar in new[] { "AllBar", "APBar", "ARBar", "MABar" })
+        {
+            store.itemClassBar.Add(Node(bar, panel, 0, 0));
+            store.itemClassBar[store.itemClassBar.Count - 1].SetActive(false);
+        }
+        store.sixText = new List<GameObject>();
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject have = Panel("Have" + i, panel, -250 + i * 100, -200, 46, 46);
+            have.GetComponent<Image>().color = new Color(0, 0, 0, 0);
+            have.AddComponent<StoreItemSix>().master = store;
+            store.haveItemsGrid.Add(have);
+            store.sixText.Add(Label("Count", have.transform, 15, -15, "").gameObject);
+            store.sixText[i].SetActive(false);
+        }
+        store.buyButton = Panel("BuyButton", panel, 250, -120, 80, 30);
+        store.toColorGrid = Panel("ToColorGrid", panel, 0, 0, 50, 50);
+        store.htoColorGrid = Panel("HToColorGrid", panel, 0, 0, 50, 50);
+        store.htoColorGrid.SetActive(false);
+        store.selectednode = Panel("SelectedNode", panel, 0, 150, 60, 60);
+        store.mosueEnterDescribes = Panel("Describe", panel, 0, 0, 250, 150);
+        store.medText = Label("MedText", store.mosueEnterDescribes.transform, 0, 0, "").gameObject;
+        store.mosueEnterDescribes.SetActive(false);
+        float[] x = { 0, -100, 0, 100, -200, -100, 0, 100, 200 };
+        float[] y = { 150, 50, 50, 50, -50, -50, -50, -50, -50 };
+        store.pyramid = new GameObject[9];
+        for (int i = 0; i < 9; i++)
+        {
+            store.pyramid[i] = Node("Pyramid" + i, panel, x[i], y[i]);
+        }
+
+        library.radiaskills = Picture("HydraWave", prefabs, 0, 0);
+        SkillRadiationCll wave = library.radiaskills.AddComponent<SkillRadiationCll>();
+        Circle(wave.gameObject, 2.5f, true);
+        wave.circle = Picture("HydraCircle", prefabs, 0, 0);
+        wave.circle.transform.localScale = new Vector3(0.2f, 0.2f, 1);
+        wave.circle.AddComponent<SkillRadiationImage>();
+        wave.boom = Picture("HydraBoom", prefabs, 0, 0);
+        library.lifeBack = new GameObject("LifeBack");
+        library.lifeBack.transform.SetParent(prefabs, false);
+        IncreaseVitality vitality = library.lifeBack.AddComponent<IncreaseVitality>();
+        vitality.icon = Panel("BuffIcon", prefabs, 0, 0, 26, 26);
+        vitality.icon.AddComponent<BuffsControl>();
     }
 
     GameObject Hero(GameObject hit)
