@@ -101,4 +101,9 @@ public abstract class Scene
     }
 
     protected static float Hp(Data d) => d.abilitys.dynamic_vitality;
+
+    protected static void Near(Vector3 expected, Vector3 actual)
+    {
+        Xunit.Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
+    }
 }
