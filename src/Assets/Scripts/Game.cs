@@ -349,10 +349,7 @@ public class Game : MonoBehaviour
         sword.effect.AddComponent<TrailRenderer>();
         Picture("Angel1", direction.transform, 0, 0.49f).GetComponent<SpriteRenderer>().enabled = false;
         Picture("Angel2", direction.transform, 0, 0.49f).GetComponent<SpriteRenderer>().enabled = false;
-        data.hpBar = Bar("HPLine", hero.transform, 0.6f);
-        LIfeBarControl life = data.hpBar.AddComponent<LIfeBarControl>();
-        life.front = data.hpBar.transform.Find("Up").gameObject;
-        life.back = data.hpBar.transform.Find("Back").gameObject;
+        data.hpBar = LifeBar(hero.transform, 0.6f);
         GameObject powerLine = Bar("PowerLine", hero.transform, 0.5f);
         PowerBarControl power = powerLine.AddComponent<PowerBarControl>();
         power.front = powerLine.transform.Find("Up").gameObject;
@@ -372,10 +369,7 @@ public class Game : MonoBehaviour
         Circle(soldier, 0.25f, false);
         soldier.AddComponent<Rigidbody2D>();
         soldier.AddComponent<Data>();
-        GameObject hpLine = Bar("HPLine", soldier.transform, 0.4f);
-        LIfeBarControl life = hpLine.AddComponent<LIfeBarControl>();
-        life.front = hpLine.transform.Find("Up").gameObject;
-        life.back = hpLine.transform.Find("Back").gameObject;
+        LifeBar(soldier.transform, 0.4f);
         GameObject radar = Node("AttackDistance", soldier.transform, 0, 0);
         radar.AddComponent<SoldierRadar>();
         Circle(radar, 3.5f, true);
@@ -403,10 +397,7 @@ public class Game : MonoBehaviour
         tower.layer = tag == "BlueDT" ? 11 : 0;
         Circle(tower, 0.6f, false);
         tower.AddComponent<Data>().ID = id;
-        GameObject hpLine = Bar("HPLine", tower.transform, 0.9f);
-        LIfeBarControl life = hpLine.AddComponent<LIfeBarControl>();
-        life.front = hpLine.transform.Find("Up").gameObject;
-        life.back = hpLine.transform.Find("Back").gameObject;
+        LifeBar(tower.transform, 0.9f);
         GameObject radar = Node("Radar", tower.transform, 0, 0);
         radar.AddComponent<Radar>();
         Circle(radar, 3.5f, true);
@@ -427,6 +418,15 @@ public class Game : MonoBehaviour
         Picture("Back", bar.transform, 0, 0).transform.localScale = new Vector3(1, 0.1f, 1);
         Picture("Up", bar.transform, 0, 0).transform.localScale = new Vector3(1, 0.1f, 1);
         return bar;
+    }
+
+    GameObject LifeBar(Transform unit, float y)
+    {
+        GameObject hpLine = Bar("HPLine", unit, y);
+        LIfeBarControl life = hpLine.AddComponent<LIfeBarControl>();
+        life.front = hpLine.transform.Find("Up").gameObject;
+        life.back = hpLine.transform.Find("Back").gameObject;
+        return hpLine;
     }
 
     // 鼠标选取用的碰撞体
