@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Game : MonoBehaviour
 {
-    public static readonly string[] roles = { "无双剑姬", "无极剑圣", "洛克萨斯之手", "寒冰射手", "德邦总管", "德玛西亚之力" };
+    private static readonly string[] roles = { "无双剑姬", "无极剑圣", "洛克萨斯之手", "寒冰射手", "德邦总管", "德玛西亚之力" };
 
     private Transform prefabs; //预制体（不激活，只有克隆体运行）
 
