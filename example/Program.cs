@@ -41,6 +41,8 @@ OBJECT: a name, a path a/b, and #N for the N-th of that name (clones are named X
         }
         string scene = args.Length > 0 ? args[0] : "Game";
         Engine.LoadScene(scene);
+        // as in Unity, the scene's first frame (Awake, Start) runs before the user can do anything
+        Engine.Frames(1);
         Console.WriteLine("scene " + scene + " loaded; 'help' lists the commands");
         Flush();
         string line;

@@ -119,8 +119,8 @@ public class CameraTests : Scene
         Spawn(KeyCode.N, 2, 9);
         Spawn(KeyCode.M, -2, 9);
         Text text = Find("FPSText").GetComponent<Text>();
-        Frames(54);
-        Assert.Equal("GameObject:1\r\nFPS:0", text.text);
+        Frames(53);
+        Assert.Equal("GameObject:0\r\nFPS:0", text.text);
         Frames(1);
         Assert.Equal("GameObject:3\r\nFPS:60", text.text);
     }

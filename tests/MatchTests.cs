@@ -181,11 +181,22 @@ public class MatchTests : Scene
     }
 
     [Fact]
-    public void TTogglesBulletTime()
+    public void TTogglesBulletTimeThatSlowsTheWalkButNotTheFixedStepKnockBack()
     {
-        StartAt(0, 7);
+        Data hero = StartAt(0, 7);
+        Data soldier = Spawn(KeyCode.N, 1.5f, 7);
         Key(KeyCode.T);
         Assert.Equal(0.2f, Time.timeScale);
+        MouseAt(0, 5);
+        Key(KeyCode.Mouse1);
+        Frames(58);
+        Assert.Equal(7 - 60 * 2 / 300f, hero.transform.position.y, 3);
+
+        // the W knock-back runs in FixedUpdate: as far as at full speed (SoldierTests)
+        MouseAt(3, 7);
+        Key(KeyCode.W);
+        Frames(150);
+        Assert.InRange((soldier.transform.position - new Vector3(1.5f, 7, 0)).magnitude, 0.66f, 0.67f);
         Key(KeyCode.T);
         Assert.Equal(1, Time.timeScale);
     }

@@ -15,6 +15,7 @@ public abstract class Scene
         }
         Directory.SetCurrentDirectory(Path.Combine(dir, "src"));
         Engine.LoadScene(name);
+        Engine.Frames(1);
     }
 
     protected static GameObject Find(string name, int nth = 1)

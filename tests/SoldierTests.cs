@@ -13,7 +13,8 @@ public class SoldierTests : Scene
         Key(KeyCode.W);
         Frames(30);
         Assert.True(Hp(soldier) < 700 - 2 * 79);
-        Assert.InRange(soldier.transform.position.x, 1.95f, 2.15f);
+        // 0.02 s steps of 0.95 × 10.5, each 30% weaker: 0.665 in all
+        Assert.InRange(soldier.transform.position.x, 1.5f + 0.66f, 1.5f + 0.67f);
         Assert.Equal(7, soldier.transform.position.y, 3);
     }
 

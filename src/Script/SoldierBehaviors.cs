@@ -150,7 +150,7 @@ public class SoldierBehaviors : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        // 擊退：抗性時間內不再被擊退
+        // 击退：抗性时间内不再被击退
         if (backoffswitch)
         {
             if (backOfftime <= 0)

@@ -173,7 +173,7 @@ namespace UnityEngine
             }
         }
 
-        // the physics step: trigger messages for pairs that start, go on and stop touching
+        // the physics step: trigger messages for pairs that start, go on and stop touching, where one side has a body
         internal static void Step(HashSet<(Collider2D, Collider2D)> touching)
         {
             List<Collider2D> all = All(-1);
@@ -191,7 +191,7 @@ namespace UnityEngine
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    if ((all[i].isTrigger || all[j].isTrigger) && (bodies[i] == null || !ReferenceEquals(bodies[i], bodies[j]))
+                    if ((all[i].isTrigger || all[j].isTrigger) && !ReferenceEquals(bodies[i], bodies[j])
                         && (centers[i] - centers[j]).magnitude < radii[i] + radii[j])
                     {
                         now.Add((all[i], all[j]));

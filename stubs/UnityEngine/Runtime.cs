@@ -18,12 +18,13 @@ namespace UnityEngine
     {
         internal const float step = 1f / 60f;
         internal static float frameDelta = step;
+        internal static double fixedLeft; // scaled time not yet run as fixed steps
         internal static bool inFixed;
         public static float timeScale = 1;
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
-        public static float fixedDeltaTime => step * timeScale;
+        public static float fixedDeltaTime => 0.02f;
     }
 
     public static class Input
@@ -198,10 +199,16 @@ namespace UnityEngine
                     Call(m, "Start", null, false);
                 }
             }
+            // FixedUpdate once for each whole fixed step of scaled time, each followed by the physics step
+            Time.fixedLeft += Time.frameDelta;
             Time.inFixed = true;
-            Each("FixedUpdate");
+            while (Time.fixedLeft >= Time.fixedDeltaTime - 1e-6)
+            {
+                Time.fixedLeft -= Time.fixedDeltaTime;
+                Each("FixedUpdate");
+                Physics2D.Step(touching);
+            }
             Time.inFixed = false;
-            Physics2D.Step(touching);
             Each("Update");
             Each("LateUpdate");
             foreach ((Object obj, float due) in destroys.ToArray())
@@ -290,6 +297,7 @@ namespace StandIn
             Time.time = 0;
             Time.realtimeSinceStartup = 0;
             Time.frameDelta = Time.step;
+            Time.fixedLeft = 0;
             Screen.SetResolution(1280, 720, false);
             UnityEngine.Random.source = new System.Random(0);
             GameObject scene = new GameObject(name);

@@ -387,6 +387,7 @@ public class Game : MonoBehaviour
         GameObject bullet = Picture(name, prefabs, 0, 0);
         bullet.AddComponent<Buttles>().hitAni = hitAni;
         Circle(bullet, 0.1f, true);
+        bullet.AddComponent<Rigidbody2D>(); //塔没有刚体，子弹要有才能碰到塔
         return bullet;
     }
 
