@@ -9,13 +9,14 @@ public class CameraTests : Scene
     static Vector3 CameraAt => Camera.main.transform.position;
 
     [Fact]
-    public void TheCameraFollowsTheHeroUntilYTogglesItOff()
+    public void TheCameraAndTheMinimapsViewFrameFollowTheHeroUntilYTogglesItOff()
     {
         Data hero = StartAt(0, 7);
         hero.transform.position = new Vector3(4, 7, 0);
         Server.toPoint = hero.transform.position;
         Frames(200);
         Assert.Equal(4, CameraAt.x, 2);
+        Near(new Vector3(CameraAt.x, CameraAt.y, 0), Find("MapRect").transform.position);
         Engine.Mouse(new Vector3(640, 360, 0));
         Key(KeyCode.Y);
         hero.transform.position = new Vector3(8, 7, 0);
@@ -34,6 +35,7 @@ public class CameraTests : Scene
         Frames(30);
         Assert.Equal(8, CameraAt.x, 1);
         Assert.Equal(7, CameraAt.y, 3);
+        Near(new Vector3(CameraAt.x, CameraAt.y, 0), Find("MapRect").transform.position);
 
         Engine.Mouse(new Vector3(640, 360, 0));
         Engine.Press(KeyCode.Mouse2);

@@ -79,12 +79,15 @@ public class ConsoleAndCheatTests : Scene
     }
 
     [Fact]
-    public void ThePetFollowsTheHero()
+    public void ThePetFollowsTheHeroAndItsPictureTurnsTheWayItMoves()
     {
         Data hero = StartAt(0, 7);
         Transform dragon = Find("Dragon").transform;
         float far = (dragon.position - hero.transform.position).magnitude;
         Frames(120);
         Assert.True((dragon.position - hero.transform.position).magnitude < far - 5);
+        Vector3 from = dragon.position;
+        Frames(1);
+        Near((dragon.position - from).normalized, Find("DragonImage").transform.rotation * new Vector3(-1, 0, 0));
     }
 }

@@ -36,6 +36,14 @@ public class MatchTests : Scene
     }
 
     [Fact]
+    public void WithTheDropdownUntouchedTheHeroIsTheOneItsCaptionNames()
+    {
+        Data hero = StartAt(0, 7);
+        Assert.Equal("无双剑姬", Find("Label").GetComponent<Text>().text);
+        Assert.Equal("IconSwordQueen", hero.transform.Find("Icon").GetComponent<SpriteRenderer>().sprite.name);
+    }
+
+    [Fact]
     public void HoldingTheRightButtonOnTheGroundWalksTheHeroThere()
     {
         Data hero = StartAt(0, 7);

@@ -197,6 +197,7 @@ public class Game : MonoBehaviour
         }
         roleList.captionText = Label("Label", dropdown.transform, 0, 0, roles[0]);
         central.selectedRoldValue = roleList.captionText.gameObject;
+        central.UpdateSelectedOfRole(); //未改动下拉框时，创建的英雄就是它显示的那个
         GameObject roleImage = Panel("RoleImage", ui.transform, 640, 500, 120, 120);
         SwitchImage switchImage = roleImage.AddComponent<SwitchImage>();
         switchImage.dropdown = dropdown;
@@ -209,7 +210,8 @@ public class Game : MonoBehaviour
         cameraControl.showtext = canvas;
         cameraControl.audioManager = sound;
         cameraControl.displayDirection = Picture("DisplayDirection", null, 0, 0);
-        cameraControl.rec = Picture("MapRect", null, 0, 0);
+        cameraControl.rec = Picture("MapRect", cameraObject.transform, 0, 0); //小地图上的主相机视野框，随主相机移动
+        cameraControl.rec.transform.localPosition = new Vector3(0, 0, 10);
         Controls(central, cameraControl, manager, soundManager);
     }
 
@@ -263,9 +265,11 @@ public class Game : MonoBehaviour
         abilityDescribe.text = Label("Text", describe.transform, 0, 0, "").gameObject;
         abilityDescribe.CameraControl = cameraControl;
 
-        DragonRotate dragon = Picture("Dragon", null, -20, 2).AddComponent<DragonRotate>();
+        // 宠物：外层跟随英雄，子图片按移动方向转向
+        DragonRotate dragon = Node("Dragon", null, -20, 2).AddComponent<DragonRotate>();
         dragon.server = central;
         dragon.b = true;
+        Picture("DragonImage", dragon.transform, 0, 0).AddComponent<DragonRotate>().server = central;
     }
 
     // 商店面板、物品图标和物品技能
