@@ -199,6 +199,36 @@ public class StoreTests : Scene
     }
 
     [Fact]
+    public void ARefusedSecondSwordInTheStoneLeavesItsOwnedPartsAndTheirStats()
+    {
+        Data hero = Open();
+        Engine.Send(Find("PlayerUI"), "ToGodMode");
+        foreach (int id in new[] { 10, 8, 7 })
+        {
+            Buy(id);
+        }
+        int gold = hero.gold;
+        Buy(10);
+        Assert.Equal(new List<int> { 10, 8, 7 }, Owned(hero));
+        Assert.Equal((gold, 85f + 40 + 25), (hero.gold, hero.abilitys.dynamic_attack_power));
+        Assert.Equal(0.25f + 0.2f, hero.crit, 3);
+    }
+
+    [Fact]
+    public void AHydraSoldWhileCoolingAndBoughtBackShowsItsCoolingIconAgain()
+    {
+        Open();
+        Engine.Send(Find("PlayerUI"), "ToGodMode");
+        Buy(12);
+        Key(KeyCode.Alpha1);
+        Engine.Send(StoreBar, "selectedHaveID", 0);
+        Engine.Send(StoreBar, "Sell");
+        Buy(12);
+        CoolingIcon cooling = Find("Item0").transform.Find("CoolingIcon(Clone)").GetComponent<CoolingIcon>();
+        Assert.True(cooling.GetComponent<Image>().enabled && cooling.texts.enabled);
+    }
+
+    [Fact]
     public void AnItemDraggedToAnotherSlotTakesItsCooldownIconAlong()
     {
         Data hero = Open();

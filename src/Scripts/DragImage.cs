@@ -728,7 +728,7 @@ public class DragImage : MonoBehaviour
     public void Buy()
     {
         Data playerData = Camera.main.GetComponent<CameraControl>().playerData;
-        int price = CanBuy2(selectedID);
+        int price = 0;
         if (playerData.items.item != null)
         {
             if (playerData.items.item.Count != 0)
@@ -743,6 +743,7 @@ public class DragImage : MonoBehaviour
                         } 
                     }
                 }
+                price = CanBuy2(selectedID); //确定能买之后才拿走合成用的部件
                 bool lab = false;
                 if (items.item[selectedID].superposition)//是否可堆叠
                 {
@@ -928,7 +929,7 @@ public class DragImage : MonoBehaviour
         List<GameObject> cdList = playerUI.GetComponent<UIManager>().coolingIcons;
         for (int p = 0; p < playerData.items.item.Count; p++)
         {
-            for (int j = 0; j < cdList.Count - 1; j++)
+            for (int j = 0; j < cdList.Count; j++)
             {
                 if (cdList[j] != null)
                 {
