@@ -2,6 +2,7 @@
 // turns the typed commands into keys, mouse and UI events, and prints what the screen would show.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -168,9 +169,12 @@ OBJECT: a name, a path a/b, and #N for the N-th of that name (clones are named X
         string[] cm = member.Split('.');
         object target = Array.Find(Engine.Components(g), x => x.GetType().Name == cm[0])
             ?? throw new ArgumentException(g.name + " has no " + cm[0]);
+        Stack<(object owner, FieldInfo field)> owners = new Stack<(object owner, FieldInfo field)>();
         for (int i = 1; i < cm.Length - 1; i++)
         {
-            target = target.GetType().GetField(cm[i]).GetValue(target);
+            FieldInfo on = target.GetType().GetField(cm[i]);
+            owners.Push((target, on));
+            target = on.GetValue(target);
         }
         string name = cm[cm.Length - 1];
         FieldInfo f = target.GetType().GetField(name);
@@ -184,6 +188,13 @@ OBJECT: a name, a path a/b, and #N for the N-th of that name (clones are named X
         else
         {
             pi.SetValue(target, v);
+        }
+        // a struct on the way is a boxed copy: write it back into its owner, outwards
+        while (owners.Count > 0 && target.GetType().IsValueType)
+        {
+            (object owner, FieldInfo field) = owners.Pop();
+            field.SetValue(owner, target);
+            target = owner;
         }
     }
 

@@ -144,6 +144,8 @@ public class MatchTests : Scene
         Data b = Spawn(KeyCode.N, 7.5f, 7);
         Data c = Spawn(KeyCode.N, 10, 7);
         Data ally = Spawn(KeyCode.M, 5, 11);
+        Key(KeyCode.R);
+        Assert.Equal(300, hero.abilitys.dynamic_power_pool);
         MouseAt(5, 7);
         Key(KeyCode.R);
         Assert.Equal(250, hero.abilitys.dynamic_power_pool);

@@ -22,7 +22,7 @@ public class SoldierTests : Scene
     public void TheFactorySendsPairsOfBlueAndRedSoldiersOnItsTimers()
     {
         StartAt(-18, 0);
-        Frames(4180);
+        Frames(590);
         Assert.Equal(0, Count("SoldierBlue(Clone)") + Count("SoldierRed(Clone)"));
         Frames(30);
         Assert.Equal((1, 1), (Count("SoldierBlue(Clone)"), Count("SoldierRed(Clone)")));
@@ -54,10 +54,10 @@ public class SoldierTests : Scene
         StartAt(-18, 0);
         Data blue = Spawn(KeyCode.M, 0, 8);
         Data red = Spawn(KeyCode.N, 2, 8);
-        Frames(180);
+        Frames(600);
+        // one shot every 2.2 s: at 0, 2.2, 4.4, 6.6 and 8.8 s
         float shot = 40 - 40 * 15f / 115;
-        Assert.Equal(System.Math.Round((700 - Hp(blue)) / shot), (700 - Hp(blue)) / shot, 3);
-        Assert.Equal(System.Math.Round((700 - Hp(red)) / shot), (700 - Hp(red)) / shot, 3);
-        Assert.True(Hp(blue) < 700 && Hp(red) < 700);
+        Assert.Equal(700 - 5 * shot, Hp(blue), 3);
+        Assert.Equal(700 - 5 * shot, Hp(red), 3);
     }
 }

@@ -84,6 +84,8 @@ public class StoreTests : Scene
         Assert.NotNull(Button("MABar", 15));
         Engine.Send(StoreBar, "ShowAttackRateItem");
         Assert.True(Find("ARBar").activeSelf);
+        Assert.NotNull(Button("ARBar", 7));
+        Assert.Null(Button("ARBar", 3));
 
         Key(KeyCode.Escape);
         Assert.False(StoreBar.activeSelf);
@@ -120,6 +122,16 @@ public class StoreTests : Scene
         Engine.Send(StoreBar, "SelectedSynthesisGrid", 1);
         Assert.Equal(11, Store.selectedID);
         Assert.False(Find("BuyButton").activeSelf);
+
+        // two parts on the second layer go to 5 and 7, under the first layer
+        Store.items.item[6].need = new List<int> { 3, 4 };
+        Engine.Send(StoreBar, "ShowAllItem");
+        Engine.Send(Button("AllBar", 9), "OnButton");
+        Assert.True(Find("Pyramid5").activeSelf && Find("Pyramid7").activeSelf);
+        Engine.Send(StoreBar, "SelectedSynthesisGrid", 1);
+        Assert.Equal(6, Store.selectedID);
+        Engine.Send(StoreBar, "SelectedSynthesisGrid", 7);
+        Assert.Equal(4, Store.selectedID);
     }
 
     [Fact]
@@ -295,6 +307,18 @@ public class StoreTests : Scene
         Key(KeyCode.Alpha1);
         Assert.Equal(new List<int> { -1 }, Owned(hero));
         Assert.Null(Find("Item0").transform.Find("Icon1(Clone)"));
+
+        // two buffs that end in one frame take both icons away, and the one after them moves up two places
+        UIManager ui = Find("PlayerUI").GetComponent<UIManager>();
+        SkillLibrary library = Find("SkillLibrary").GetComponent<SkillLibrary>();
+        library.LifeBack(hero.gameObject, 1, 1, 15);
+        library.LifeBack(hero.gameObject, 1, 1, 15);
+        library.LifeBack(hero.gameObject, 2, 1, 15);
+        GameObject last = ui.bufficons[3];
+        Frames(90);
+        Assert.Equal(2, ui.bufficons.Count);
+        Assert.Same(last, ui.bufficons[1]);
+        Near(ui.bufficon2.transform.position, last.transform.position);
     }
 
     [Fact]

@@ -108,6 +108,11 @@ public class Skill_Q : MonoBehaviour
                         // Destroy this skill object
                         Destroy(gameObject, 0f);
                     }
+                    else
+                    {
+                        // Destroy this skill object
+                        Destroy(gameObject, 0f);
+                    }
                 }
                 else
                 {

@@ -89,10 +89,6 @@ public class SoldierBehaviors : MonoBehaviour
                 PublicStaticMethods.TurnTo(transform.Find("Cir").gameObject, attackTarget.transform.position, 180, false);
 
             }
-            else
-            {
-                attacktime -= Time.deltaTime;
-            }
 
 
         } // 摧毀敵方建築目標

@@ -38,6 +38,10 @@ public class SwordAnimation : MonoBehaviour
         else
         {
             effectTimer -= Time.deltaTime;
+            if (effectTimer <= 0)
+            {
+                effect.GetComponent<TrailRenderer>().enabled = false;
+            }
             if (transform.localScale.y > 1)
             {
                 if (System.Math.Abs(randoms) > 0 && Mathf.Abs(an) < 360)

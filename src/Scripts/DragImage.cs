@@ -105,6 +105,9 @@ public class DragImage : MonoBehaviour
                             case 5:
                                 jdMAItem.item.Add(items.item[i]);
                                 break;
+                            case 14: // 爆头（暴击）装备列入攻速栏
+                                jdARItem.item.Add(items.item[i]);
+                                break;
                             default:break;
                         }
                     }
@@ -542,6 +545,14 @@ public class DragImage : MonoBehaviour
                 {
                     gridpos = new int[] {4, 5, 7, 8};
                 }
+                else if (n.Count == 3)
+                {
+                    gridpos = new int[] {5, 6, 7};
+                }
+                else if (n.Count == 2)
+                {
+                    gridpos = new int[] {5, 7};
+                }
                 else if (n.Count == 1)
                 {
                     gridpos = new int[] {6};
@@ -555,7 +566,7 @@ public class DragImage : MonoBehaviour
             {
                 GameObject goss = Instantiate(itembar, pyramid[gridpos[gridCounts]].transform.position, Quaternion.identity);
                 goss.transform.SetParent(gameObject.transform);
-                goss.transform.localScale = pyramid[gridCounts].transform.localScale;
+                goss.transform.localScale = pyramid[gridpos[gridCounts]].transform.localScale;
                 goss.GetComponent<Image>().color = Color.white;
                 
                 if (icons.Count > items.item[n[i]].id && items.item[n[i]].id >= 0)

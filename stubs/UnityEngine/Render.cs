@@ -49,6 +49,19 @@ namespace UnityEngine
         }
     }
 
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay,
+        ScreenSpaceCamera,
+        WorldSpace
+    }
+
+    // draws the UI under it: here nothing is drawn
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+    }
+
     public class Renderer : Component
     {
         public bool enabled = true;

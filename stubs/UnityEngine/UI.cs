@@ -31,6 +31,11 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
     }
+
+    // turns the mouse and keys into the EventSystem's events: here the host sends them itself
+    public class StandaloneInputModule : MonoBehaviour
+    {
+    }
 }
 
 namespace UnityEngine.UI
@@ -40,6 +45,11 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
+    }
+
+    // finds the UI under the mouse for the EventSystem: here the host names the object itself
+    public class GraphicRaycaster : MonoBehaviour
+    {
     }
 
     public class Text : Graphic

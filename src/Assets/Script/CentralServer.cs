@@ -538,9 +538,9 @@ public class CentralServer : MonoBehaviour
                     string look = clickedObj.collider.transform.parent.tag;
                     if (look == "Soldier" || look == "Player")
                     {
-                        if (UseSkill(50))
+                        if (clickedObj.collider.transform.parent.GetComponent<Data>().banner != player.GetComponent<Data>().banner)
                         {
-                            if (clickedObj.collider.transform.parent.GetComponent<Data>().banner != player.GetComponent<Data>().banner)
+                            if (UseSkill(50))
                             {
                                 GameObject r = Instantiate(magicRadar, clickedObj.transform.position, Quaternion.identity);
                                 r.GetComponent<MagicButtleControl>().Starter(12, player, player, clickedObj.collider.transform.parent.gameObject, Instantiate(magicButtle, player.transform.position, Quaternion.identity));
@@ -746,7 +746,7 @@ public class CentralServer : MonoBehaviour
 
         if (playerBackOff && player)
         {
-            if (playerBackOffForce <= 0)
+            if (playerBackOffForce <= 0.01f)
             {
                 playerBackOff = false;
                 playerBackOffForce = setPlayerBackOffForce;

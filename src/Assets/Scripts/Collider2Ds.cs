@@ -40,6 +40,7 @@ public class Collider2Ds : MonoBehaviour
             if (counds > 0)
             {
                 GameObject Csl = Instantiate(circle, transform.position + v3, Quaternion.identity);
+                counds--;
                 Csl.GetComponent<Collider2Ds>().counds = counds;
             }
         }

@@ -43,7 +43,7 @@ public class CoolingIcon : MonoBehaviour
 
             Image img = transform.GetComponent<Image>();
 
-            img.color = img.color - new Color(0, 0, 0, raito * Time.timeScale);
+            img.color = img.color - new Color(0, 0, 0, raito * Time.deltaTime);
         }
     }
 
@@ -51,7 +51,7 @@ public class CoolingIcon : MonoBehaviour
     {
         start = true;
         this.setTime = setTime;
-        raito = 1 / setTime / 60;
+        raito = 1 / setTime;
         this.id = id;
 
         if (setscale)

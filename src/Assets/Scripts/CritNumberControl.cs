@@ -19,9 +19,9 @@ public class CritNumberControl : MonoBehaviour
         {
             float ss = (targetSize - s) * speed * Time.deltaTime;
             transform.localScale += new Vector3(ss, ss, 0);
-            if (s > targetSize)
+            if (transform.localScale.y > targetSize)
             {
-                transform.localScale += new Vector3(targetSize, targetSize, 1);
+                transform.localScale = new Vector3(targetSize, targetSize, 1);
             }
         }
     }

@@ -124,6 +124,7 @@ public class Game : MonoBehaviour
 
         // 飘字
         GameObject canvas = new GameObject("Canvas");
+        canvas.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
         TextControl texts = canvas.AddComponent<TextControl>();
         texts.textPrecast = new GameObject("DamageText");
         texts.textPrecast.transform.SetParent(prefabs, false);
@@ -143,6 +144,8 @@ public class Game : MonoBehaviour
         // 界面
         GameObject ui = new GameObject("PlayerUI");
         ui.AddComponent<RectTransform>().sizeDelta = new Vector2(1280, 720);
+        ui.AddComponent<Canvas>();
+        ui.AddComponent<GraphicRaycaster>();
         UIManager manager = ui.AddComponent<UIManager>();
         manager.soundManager = sound;
         manager.abilityValues = new List<GameObject>();
@@ -203,7 +206,9 @@ public class Game : MonoBehaviour
         switchImage.dropdown = dropdown;
         roleList.onValueChanged.AddListener(n => central.UpdateSelectedOfRole());
         roleList.onValueChanged.AddListener(n => switchImage.UpdateImage());
-        new GameObject("EventSystem").AddComponent<EventSystem>();
+        GameObject events = new GameObject("EventSystem");
+        events.AddComponent<EventSystem>();
+        events.AddComponent<StandaloneInputModule>();
 
         CameraControl cameraControl = cameraObject.AddComponent<CameraControl>();
         cameraControl.centralServer = server;

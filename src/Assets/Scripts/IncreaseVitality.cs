@@ -69,7 +69,7 @@ public class IncreaseVitality : MonoBehaviour
 
                     for (int i = 0; i < datas.uIManager.bufficons.Count; i++)
                     {
-                        if(datas.uIManager.bufficons[i] == null)
+                        while(i < datas.uIManager.bufficons.Count && datas.uIManager.bufficons[i] == null)
                         {
                             datas.uIManager.bufficons.RemoveAt(i);
                             b = true;
@@ -77,7 +77,7 @@ public class IncreaseVitality : MonoBehaviour
 
                         if(b && i < datas.uIManager.bufficons.Count)
                         {
-                            datas.uIManager.bufficons[i].transform.position -= new Vector3(d, 0, 0);
+                            datas.uIManager.bufficons[i].transform.position = new Vector3(x1 + i * d, datas.uIManager.bufficons[i].transform.position.y, 0);
                         }
                     }
                    

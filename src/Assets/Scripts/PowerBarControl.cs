@@ -32,6 +32,7 @@ public class PowerBarControl : MonoBehaviour
             if(front.transform.localScale.x <= 0)
             {
                 front.transform.localScale = new Vector3(0, front.transform.localScale.y, front.transform.localScale.z);
+                back.transform.localScale = front.transform.localScale;
             }
             else
             {

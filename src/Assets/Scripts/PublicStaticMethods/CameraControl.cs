@@ -57,11 +57,11 @@ public class CameraControl : MonoBehaviour
         UpdateDisTarget();
         soundManager = audioManager.GetComponent<SoundManager>();
 
-        rec.transform.localScale = new Vector3(Screen.width / 100 * 1.7f, Screen.height / 100 * 1.7f, 0) * (cameraSize/startCameraSize);
+        rec.transform.localScale = new Vector3(Screen.width / 100f * 1.7f, Screen.height / 100f * 1.7f, 0) * (cameraSize/startCameraSize);
     }
     private void LateUpdate()
     {
-        rec.transform.localScale = new Vector3(Screen.width / 100 * 2.14f, Screen.height / 100 * 2.14f, 0) * (cameraSize / startCameraSize);
+        rec.transform.localScale = new Vector3(Screen.width / 100f * 2.14f, Screen.height / 100f * 2.14f, 0) * (cameraSize / startCameraSize);
         DisplayToTarget();
         if (!moveCamera)
         {

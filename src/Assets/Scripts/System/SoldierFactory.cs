@@ -22,7 +22,7 @@ public class SoldierFactory : MonoBehaviour
     {
         startAddSpaceTimer = Time.time;
         firstCreateSoldierTimer = Time.time;
-        createSoldierTeamTimer = Time.time + setCreateSoldierTeamTime;
+        createSoldierTeamTimer = Time.time - setCreateSoldierTeamTime;
         createSoldierBetweenTimer = Time.time + setCreateSoldierBetweenTime;
     }
 

@@ -10,8 +10,8 @@ public class Texts : MonoBehaviour
     private float setTime = 0.6f;
     private bool toup;
     private float timer;
-    // Start is called before the first frame update
-    void Start()
+    // Awake 在实例化时调用，早于 Starter
+    void Awake()
     {
         n = Random.Range(15, 45) * 0.01f;
         d = n;
