@@ -20,6 +20,7 @@ public static class Program
   pixel X Y                     put the mouse at the screen pixel (X, Y) from the bottom-left
   scroll D                      turn the wheel by D in the next frame
   set OBJECT Component.member VALUE   what a user types or picks (a text, a slider, a dropdown choice)
+                                member may go on through fields, e.g. CentralServer.toPoint.x
   send OBJECT Method [ARG]      a UI event reaching the handler that a button or a hover would call
   show OBJECT                   what the screen shows of it, and its scripts' public fields
   tree                          the active objects
