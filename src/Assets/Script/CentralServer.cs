@@ -1112,30 +1112,30 @@ public class CentralServer : MonoBehaviour
         if (createPlayer)
         {
             createPlayer = false;
-            GameObject skill;
+            GameObject icon;
             if (selectedRoleName == "无双剑姬")
             {
-                skill = swordqueen;
+                icon = swordqueen;
             }
             else if (selectedRoleName == "无极剑圣")
             {
-                skill = blademaster;
+                icon = blademaster;
             }
             else if (selectedRoleName == "洛克萨斯之手")
             {
-                skill = dles;
+                icon = dles;
             }
             else if (selectedRoleName == "寒冰射手")
             {
-                skill = athey;
+                icon = athey;
             }
             else if (selectedRoleName == "德邦总管")
             {
-                skill = zhaoxin;
+                icon = zhaoxin;
             }
             else
             {
-                skill = geran;
+                icon = geran;
             }
             player = Instantiate(playerPrecast, tenPlayerPosition[0].position, Quaternion.identity);
             GameObject dance = Instantiate(danceOfTheBattle, player.transform.position, Quaternion.identity);
@@ -1156,7 +1156,7 @@ public class CentralServer : MonoBehaviour
             edge.transform.SetParent(player.transform, false);
             edge.GetComponent<SpriteRenderer>().color += new Color(0, 0, 0, -1);
             edge.name = "Edge";
-            GameObject head = Instantiate(skill, Vector3.zero, Quaternion.identity);
+            GameObject head = Instantiate(icon, Vector3.zero, Quaternion.identity);
             head.transform.SetParent(player.transform, false);
             head.name = "Icon";
             player.transform.Find("HPLine").transform.Find("Up").gameObject.GetComponent<SpriteRenderer>().color = Color.green;

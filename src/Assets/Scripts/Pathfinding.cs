@@ -75,11 +75,11 @@ public class Pathfinding : MonoBehaviour
             for (int i = 0; i < (180 / _turnAngle); i++)
             {
                 this.transform.Rotate(0f, 0f, _turnAngle);
-                RaycastHit2D _rayTestL = Physics2D.Raycast(rayPointR.transform.position, rayPointR.transform.up, rayDistance, 1 << 20);
-                if (_rayTestL.collider)
+                RaycastHit2D _rayTestR = Physics2D.Raycast(rayPointR.transform.position, rayPointR.transform.up, rayDistance, 1 << 20);
+                if (_rayTestR.collider)
                 {
-                    Instantiate(hitPoint, _rayTestL.point, Quaternion.identity);
-                    Debug.DrawLine(rayPointR.transform.position, _rayTestL.point, Color.green, 2f);
+                    Instantiate(hitPoint, _rayTestR.point, Quaternion.identity);
+                    Debug.DrawLine(rayPointR.transform.position, _rayTestR.point, Color.green, 2f);
                 }
                 else
                 {
@@ -119,12 +119,12 @@ public class Pathfinding : MonoBehaviour
             for (int i = 0; i < (180 / _minAngle); i++)
             {
                 this.transform.Rotate(0f, 0f, _minAngle);
-                RaycastHit2D _rayTestL = Physics2D.Raycast(rayPointR.transform.position, rayPointR.transform.up, rayDistance, 1 << 20);
-                if (_rayTestL.collider)
+                RaycastHit2D _rayTestR = Physics2D.Raycast(rayPointR.transform.position, rayPointR.transform.up, rayDistance, 1 << 20);
+                if (_rayTestR.collider)
                 {
-                    Instantiate(hitPoint, _rayTestL.point, Quaternion.identity);
-                    Debug.DrawLine(rayPointR.transform.position, _rayTestL.point, Color.green);
-                    _hitDis2 = _rayTestL.distance;
+                    Instantiate(hitPoint, _rayTestR.point, Quaternion.identity);
+                    Debug.DrawLine(rayPointR.transform.position, _rayTestR.point, Color.green);
+                    _hitDis2 = _rayTestR.distance;
                 }
                 else
                 {
