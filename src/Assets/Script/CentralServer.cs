@@ -578,9 +578,9 @@ public class CentralServer : MonoBehaviour
 
             if (Input.GetKeyDown(KeyCode.C) && player && !skillCBool)
             {
-                GameObject xxx = Instantiate(skillC, transform.position, Quaternion.identity);
-                xxx.transform.SetParent(player.transform, false);
-                xxx.GetComponent<TestCSkill>().Starter(player, this, 6f, 0.3f, 15);
+                GameObject c = Instantiate(skillC, transform.position, Quaternion.identity);
+                c.transform.SetParent(player.transform, false);
+                c.GetComponent<TestCSkill>().Starter(player, this, 6f, 0.3f, 15);
                 skillCBool = true;
             }
             if (Input.GetKeyDown(KeyCode.F) && player && fSkillTiemr <= 0)

@@ -6,20 +6,20 @@ public class Learning : MonoBehaviour
 {
     void Start()
     {
-        List<int> Sescoes = new List<int>();
+        List<int> numbers = new List<int>();
 
-        Sescoes.Add(0);
-        Sescoes.Add(1);
-        Sescoes.Add(2);
-        Sescoes.Add(3);
-        Sescoes.Add(4);
-        Sescoes.Add(5);
-        Sescoes.Add(6);
-        Sescoes.Add(7);
-        Sescoes.Add(8);
-        Sescoes.Add(9);
+        numbers.Add(0);
+        numbers.Add(1);
+        numbers.Add(2);
+        numbers.Add(3);
+        numbers.Add(4);
+        numbers.Add(5);
+        numbers.Add(6);
+        numbers.Add(7);
+        numbers.Add(8);
+        numbers.Add(9);
         int a = 0;
-        foreach (int datas in Sescoes)
+        foreach (int datas in numbers)
         {
 
             if (datas == 5)
