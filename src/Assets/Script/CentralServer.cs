@@ -1169,13 +1169,12 @@ public class CentralServer : MonoBehaviour
 
             float[] f = { 85, 30, 1, 0.5f,0,0,1,500 };
             u.UpdateAbilityValue(f);
-            Data m = player.GetComponent<Data>();
-            u.UpdatePlayerHP(m);
+            u.UpdatePlayerHP(d);
             d.abilitys.max_power_pool = 300;
             d.abilitys.dynamic_power_pool = d.abilitys.max_power_pool;
-            u.UpdatePlayerMP(m);
-            u.UpdateLevelUI(m.level);
-            m.uIManager = u;
+            u.UpdatePlayerMP(d);
+            u.UpdateLevelUI(d.level);
+            d.uIManager = u;
         }
     }
 

@@ -34,7 +34,7 @@ public class AbilityDescribe : MonoBehaviour
         {
             float i = CameraControl.playerData.abilitys.dynamic_life_steal;
             string helper = i.ToString();
-            string s = helper.Replace(helper, "<color=#ff88ff><b>" + helper + "</b></color>");
+            string s = "<color=#ff88ff><b>" + helper + "</b></color>";
 
             string s1 = "<color=#FFFFFF><b>生命偷取</b></color>";
             txt.text = "+(" + s + ")%" + s1;
